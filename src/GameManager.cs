@@ -64,9 +64,9 @@ public class GameManager : MonoBehaviour {
 		StoreHandler.OnUpdateCash	+= new StoreHandler.UpdateCash(UpdateCoinsText);
         WeaponSelection.OnUpdateCash += new WeaponSelection.UpdateCash(UpdateCoinsText);
 
-        // Entry screen is chosen from static flags set before the scene loaded: nextClicked wins
-        // over PlayLevel, and takeToMm forces the main menu even when PlayLevel is set.
-        if (GameConstants.nextClicked) {
+        // Entry screen is chosen from static flags set before the scene loaded: takeToMm forces the
+        // main menu even when nextClicked or PlayLevel is set, and nextClicked wins over PlayLevel.
+        if (GameConstants.nextClicked && (!GameConstants.takeToMm)) {
 			SetLevelSelection ();
 		} else if (GameConstants.PlayLevel && (!GameConstants.takeToMm)) {
             SetGame();
@@ -200,6 +200,7 @@ public class GameManager : MonoBehaviour {
 
 	void OnOpenWeaponSelection(){
 		UpdateCoinsText ();
+		GameConstants.lastPageShown = levelSelection [GameConstants.modeType].GetComponent<PagedRect>().CurrentPage;
 		weaponSelection.SetActive (true);
 		levelSelectionMainObject.SetActive (false);
 

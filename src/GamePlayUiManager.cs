@@ -55,9 +55,9 @@ public class GamePlayUiManager : MonoBehaviour {
     public GameObject doubleHealthButton;
     void OnEnable() {
         totalCashText.text = PlayerPrefs.GetInt(MyPlayerPrefs.coins, 100).ToString();
-        // The unlimitedGrenades preference is what turns the countdown off here; with it set to 1
-        // the timer bar never drains.
-        if (PlayerPrefs.GetInt(MyPlayerPrefs.unlimitedGrenades, 0) == 1)
+        // The infiniteTime preference turns the countdown off; with it set to 1 the timer bar never
+        // drains.
+        if (PlayerPrefs.GetInt(MyPlayerPrefs.infiniteTime, 0) == 1)
             isUnlimitedTime = true;
         StartCoroutine(ShowRealLoading());
         healthPacksLeft = PlayerPrefs.GetInt (MyPlayerPrefs.healthPacks, 1);
@@ -110,8 +110,8 @@ public class GamePlayUiManager : MonoBehaviour {
             firingControls[3].SetActive(false);
         else firingControls[2].SetActive(false);
         isAutoShoot = PlayerPrefs.GetInt(MyPlayerPrefs.isAutoShoot, 0);
-        // With auto shoot off the fire button stays hidden even when controls are enabled.
-        if (isAutoShoot == 0)
+        // With auto shoot on the fire button stays hidden even when controls are enabled.
+        if (isAutoShoot == 1)
             fireButton.SetActive(false);
         else
             fireButton.SetActive(value);

@@ -95,7 +95,7 @@ public class LevelSelectionScript : MonoBehaviour
 
 		// Only requests the video; the level starts later through startWatchVideoLevel, which
 		// reads the levelNo kept here.
-		ConsoliPELDERIXUtills.showRewardedVideo();
+		ConsoliGSSUtills.showRewardedVideo();
 	}
 
 	//--------------------------------------------------------------------------------------

@@ -50,7 +50,7 @@ public class MainMenuHandler : MonoBehaviour
 		if (Input.GetKey (KeyCode.Escape) && !once) {
 			once = true;
 			// open in-game exit ad
-			ConsoliPELDERIXUtills.showExitAd ();
+			ConsoliGSSUtills.showExitAd ();
 			ConsoliAds.Instance.LogScreen ("Exit Ad Shown");
 			StartCoroutine ("EnableExitAd");
 		}
