@@ -96,7 +96,7 @@ public static class GamePlayScene
 			level.objectiveText = "Kill " + n + (n == 1 ? " enemy." : " enemies.");
 			for (int e = 1; e <= n; e++) {
 				var enemy = Make<CharacterDamage> ("Enemy" + e, level.gameObject);
-				enemy.transform.localPosition = At (e * 12 - 30, e * 9 - 20);
+				enemy.transform.localPosition = At (e * 40 - 60, e * 30 - 40);
 				enemy.mapIcon = Make<Image> ("MapIcon", enemy.gameObject, false);
 			}
 		}
