@@ -79,6 +79,8 @@ namespace UnityEngine {
 		}
 
 		static void Frame () {
+			if (pendingScene != null)
+				LoadScene (pendingScene);
 			Time.deltaTime = FrameTime * Time.timeScale;
 			var due = routines.ToArray ();
 			var live = new List<Component> ();

@@ -121,7 +121,7 @@ namespace UnityEngine {
 	}
 
 	public static class Application {
-		/// <summary>The scene is loaded anew at the end of the current frame.</summary>
+		/// <summary>The scene is loaded anew at the end of the current frame, or before the next one.</summary>
 		public static void LoadLevel (string name) {
 			Engine.pendingScene = name;
 		}
