@@ -113,11 +113,14 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void M8_OpenCardOpensWeaponSelectionLockedDoesNothing ()
+	public void M8_OpenCardOpensWeaponSelectionLockedOrOtherModesDoesNothing ()
 	{
 		PlayerPrefs.SetInt (MyPlayerPrefs.EasyModeLevelsUnlocked, 2);
-		OpenLevels (0);
-		Do ("click LevelSelection LevelCardClicked 3");
+		OpenLevels (1);
+		Do ("click LevelSelection LevelCardClicked 2");
+		Assert.False (Active ("WeaponSelection"));
+
+		Do ("click LevelSelection backButtonPressed", "click ModeSelection ModeCardClicked 0", "click LevelSelection LevelCardClicked 3");
 		Assert.True (Active ("LevelSelection"));
 		Assert.False (Active ("WeaponSelection"));
 
@@ -125,15 +128,6 @@ public class MenuTests : SceneTest
 		Assert.True (Active ("WeaponSelection"));
 		Assert.False (Active ("LevelSelection"));
 		Assert.Equal (2, GameConstants.currentLevel);
-	}
-
-	[Fact]
-	public void M8_LevelsUnlockedInOneModeStayLockedInTheOther ()
-	{
-		PlayerPrefs.SetInt (MyPlayerPrefs.EasyModeLevelsUnlocked, 2);
-		OpenLevels (1);
-		Do ("click LevelSelection LevelCardClicked 2");
-		Assert.False (Active ("WeaponSelection"));
 	}
 
 	[Fact]
