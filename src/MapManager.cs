@@ -60,7 +60,7 @@ public class MapManager : MonoBehaviour
 			// Every entry with this owner is removed, duplicates included; an owner that was never
 			// registered leaves the list unchanged.
 			if (mapObjs [i].Owner == o) {
-				Destroy (mapObjs [i].mapIcon);
+				Destroy (mapObjs [i].mapIcon.gameObject);
 			} else {
 				newList.Add (mapObjs [i]);
 			}

@@ -311,6 +311,6 @@ public class LevelTests : SceneTest
 		var first = MapManager.mapObjs [0].mapIcon;
 		Do ("click Enemy1 ApplyDamage 100");
 		Assert.Equal (2, MapManager.mapObjs.Count);
-		Assert.Null (first.GetComponent<Image> ());
+		Assert.DoesNotContain (first.gameObject, Engine.objects);
 	}
 }

@@ -33,7 +33,7 @@ namespace UnityEngine {
 		/// <summary>Disables and drops the current scene, builds the named one and enables its active objects.</summary>
 		public static void LoadScene (string name) {
 			pendingScene = null;
-			foreach (var g in objects)
+			foreach (var g in objects.ToArray ())
 				foreach (var component in g.components.ToArray ())
 					if (component.enabledNow) {
 						component.enabledNow = false;

@@ -17,10 +17,12 @@ namespace UnityEngine {
 			return (T)(Object)copy;
 		}
 
-		/// <summary>Removes a component from its GameObject.</summary>
+		/// <summary>Removes a GameObject from the scene.</summary>
 		public static void Destroy (Object obj) {
-			var component = (Component)obj;
-			component.gameObject.components.Remove (component);
+			var g = (GameObject)obj;
+			g.SetActive (false);
+			g.transform.SetParent (null);
+			Engine.objects.Remove (g);
 		}
 	}
 
