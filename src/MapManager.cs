@@ -75,10 +75,6 @@ public class MapManager : MonoBehaviour
 	{
 		foreach (Map om in mapObjs) {
 
-			// We are using 2D so get some 2D positions for our stuff
-			var owner2DPos = new Vector2 (om.Owner.transform.position.x, om.Owner.transform.position.y);
-			var playerPos2D = new Vector2 (playerPos.position.x, playerPos.position.y);
-
 			// Lets get a screen space position from our map camera
 			var screenPos = mapCamera.WorldToViewportPoint (om.Owner.transform.position);
 
