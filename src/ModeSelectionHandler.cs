@@ -73,10 +73,9 @@ public class ModeSelectionHandler : MonoBehaviour, IGSSInAppPurchases
 	public void unloackAllButtonClicked ()
 	{
 		SoundManager.instance.PlayButtonClickSound ();
-		string id = unlockAllLevels;  
-		Debug.Log ("Going to Purchase " + id);
+		Debug.Log ("Going to Purchase " + unlockAllLevels);
 		// Passes this object as the listener, so PurchaseSuccessful is called on this instance.
-		PELDERIXInAppPurchases.PurchaseItem (id, this);
+		PELDERIXInAppPurchases.PurchaseItem (unlockAllLevels, this);
 	}
 
 	//--------------------------------------------------------------------------------------
