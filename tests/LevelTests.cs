@@ -10,7 +10,7 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
-	public void G1_LevelStartShowsLoadingThenSetsTheLevelThenTheObjective ()
+	public void LevelStartShowsLoadingThenSetsTheLevelThenTheObjective ()
 	{
 		PlayerPrefs.SetInt (MyPlayerPrefs.EasyModeLevelsUnlocked, 2);
 		OpenLevels (0);
@@ -35,7 +35,7 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
-	public void G2_ObjectiveOkShowsTheControlsAndRunsTheTimer ()
+	public void ObjectiveOkShowsTheControlsAndRunsTheTimer ()
 	{
 		Play (0);
 		Assert.False (Active ("Map"));
@@ -50,7 +50,7 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
-	public void G3_TutorialOnTheFirstPlayOnly ()
+	public void TutorialOnTheFirstPlayOnly ()
 	{
 		PlayAndOk (0, 0, false);
 		Assert.True (Active ("Tutorial"));
@@ -70,7 +70,7 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
-	public void G4_ControlsReachThePlayersInput ()
+	public void ControlsReachThePlayersInput ()
 	{
 		PlayAndOk (0);
 		Assert.True (Active ("Fire"));
@@ -92,7 +92,7 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
-	public void G4_SwitchGunSkipsGunsNotBoughtAndShowsTheNext ()
+	public void SwitchGunSkipsGunsNotBoughtAndShowsTheNext ()
 	{
 		PlayerPrefs.SetInt (MyPlayerPrefs.m4Purchased, 1);
 		PlayAndOk (0);
@@ -107,7 +107,7 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
-	public void G5_FiringAndReloadingUpdateTheBullets ()
+	public void FiringAndReloadingUpdateTheBullets ()
 	{
 		PlayAndOk (0);
 		Do ("click GamePlayUi FireButtonPressed true", "wait 0.1", "click GamePlayUi FireButtonPressed false", "wait 0.02",
@@ -118,7 +118,7 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
-	public void G6_DamageHealthPacksAndDeath ()
+	public void DamageHealthPacksAndDeath ()
 	{
 		PlayAndOk (0);
 		var health = Get<Image> ("HealthBar");
@@ -142,7 +142,7 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
-	public void G7_TimerDrainsOutsidePauseAndFailsWhenEmpty ()
+	public void TimerDrainsOutsidePauseAndFailsWhenEmpty ()
 	{
 		PlayAndOk (0);
 		var timer = Get<Image> ("TimerBar");
@@ -157,7 +157,7 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
-	public void G7_InfiniteTimeStopsTheTimer ()
+	public void InfiniteTimeStopsTheTimer ()
 	{
 		PlayerPrefs.SetInt (MyPlayerPrefs.infiniteTime, 1);
 		PlayAndOk (0);
@@ -166,7 +166,7 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
-	public void G8_KillingEveryEnemyWinsAfterSlowMotion ()
+	public void KillingEveryEnemyWinsAfterSlowMotion ()
 	{
 		PlayerPrefs.SetInt (MyPlayerPrefs.EasyModeLevelsUnlocked, 1);
 		PlayAndOk (1);
@@ -191,7 +191,7 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
-	public void G8_NextLevelUnlocksOnlyFromTheHighestOfThatModeAndNotPastTheLast ()
+	public void NextLevelUnlocksOnlyFromTheHighestOfThatModeAndNotPastTheLast ()
 	{
 		PlayerPrefs.SetInt (MyPlayerPrefs.EasyModeLevelsUnlocked, 3);
 		PlayAndOk (0);
@@ -204,17 +204,17 @@ public class LevelTests : SceneTest
 		Assert.Equal (1, Pref (MyPlayerPrefs.HellModeLevelsUnlocked));
 		Assert.Equal (3, Pref (MyPlayerPrefs.EasyModeLevelsUnlocked));
 
-		PlayerPrefs.SetInt (MyPlayerPrefs.HellModeLevelsUnlocked, 9);
+		PlayerPrefs.SetInt (MyPlayerPrefs.HellModeLevelsUnlocked, GameConstants.TotalLevels);
 		Do ("click LevelCompleteDialogue HomeClicked", "wait 0.02");
-		PlayAndOk (9, 1);
+		PlayAndOk (GameConstants.TotalLevels, 1);
 		Win (10);
-		Assert.Equal (9, Pref (MyPlayerPrefs.HellModeLevelsUnlocked));
+		Assert.Equal (GameConstants.TotalLevels, Pref (MyPlayerPrefs.HellModeLevelsUnlocked));
 		Do ("click LevelCompleteDialogue NextClicked");
-		Assert.Equal (9, GameConstants.currentLevel);
+		Assert.Equal (GameConstants.TotalLevels, GameConstants.currentLevel);
 	}
 
 	[Fact]
-	public void G9_FailReleasesFireHidesControlsAndShowsTheAd ()
+	public void FailReleasesFireHidesControlsAndShowsTheAd ()
 	{
 		PlayerPrefs.SetInt (MyPlayerPrefs.doubleHealth, 1);
 		PlayAndOk (0);
@@ -231,7 +231,7 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
-	public void G10_DoubleCoinsThenNextOpensTheLevelListOnThePageLastViewed ()
+	public void DoubleCoinsThenNextOpensTheLevelListOnThePageLastViewed ()
 	{
 		PlayerPrefs.SetInt (MyPlayerPrefs.startTutorial, 1);
 		OpenLevels (0);
@@ -251,7 +251,7 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
-	public void G10_RestartPlaysTheLevelAgainAndHomeGoesToTheMainMenu ()
+	public void RestartPlaysTheLevelAgainAndHomeGoesToTheMainMenu ()
 	{
 		PlayAndOk (0);
 		Do ("click Player ApplyDamage 100", "click LevelFailDialogue RestartClicked");
@@ -264,7 +264,7 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
-	public void G11_PauseStopsTheTimerAndHidesTheControls ()
+	public void PauseStopsTheTimerAndHidesTheControls ()
 	{
 		PlayAndOk (0);
 		Do ("click GamePlayUi ShowPauseDialogue");
@@ -283,7 +283,7 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
-	public void G12_MinimapNamesTheLevelTogglesFollowsAndTracksEnemies ()
+	public void MinimapNamesTheLevelTogglesFollowsAndTracksEnemies ()
 	{
 		PlayerPrefs.SetInt (MyPlayerPrefs.HellModeLevelsUnlocked, 2);
 		PlayAndOk (2, 1);

@@ -17,7 +17,7 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void M1_StartOpensMainMenuWithSavedCoinsAndMusicLater ()
+	public void StartOpensMainMenuWithSavedCoinsAndMusicLater ()
 	{
 		Assert.True (Active ("MainMenu"));
 		Assert.Equal (new[] { "100" }, CoinLabels ());
@@ -35,7 +35,7 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void M2_DialogsOpenFromMainMenuAndClose ()
+	public void DialogsOpenFromMainMenuAndClose ()
 	{
 		foreach (var dialog in new[] { "AboutUs", "Settings", "Store" }) {
 			Do ("click MainMenu " + dialog + "Clicked");
@@ -46,7 +46,7 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void M3_RateUsOpensOnEveryThirdVisitUntilRated ()
+	public void RateUsOpensOnEveryThirdVisitUntilRated ()
 	{
 		Do ("click MainMenu PlayButtonClicked", "click ModeSelection BackClicked");
 		Assert.False (Active ("RateUsDialogue"));
@@ -62,14 +62,14 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void M4_PrivacyPolicyOpensItsAddress ()
+	public void PrivacyPolicyOpensItsAddress ()
 	{
 		Do ("click MainMenu PrivacyPolicy");
 		Assert.Contains ("[url] http://studio.example/privacy-policy/", Log);
 	}
 
 	[Fact]
-	public void M5_EscapeShowsTheExitAdAtMostOnceASecond ()
+	public void EscapeShowsTheExitAdAtMostOnceASecond ()
 	{
 		for (int i = 0; i < 60; i++)
 			Do ("key Escape", "wait 0.02");
@@ -77,7 +77,7 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void M6_PlayOpensModeSelectionAndBackShowsTheAd ()
+	public void PlayOpensModeSelectionAndBackShowsTheAd ()
 	{
 		var sound = Get<SoundManager> ("SoundManager");
 		Do ("wait 1.6", "click MainMenu PlayButtonClicked");
@@ -93,7 +93,7 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void M7_ModeCardShowsThatModesLocksAndBackReturns ()
+	public void ModeCardShowsThatModesLocksAndBackReturns ()
 	{
 		PlayerPrefs.SetInt (MyPlayerPrefs.EasyModeLevelsUnlocked, 2);
 		OpenLevels (1);
@@ -113,7 +113,7 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void M8_OpenCardOpensWeaponSelectionLockedOrOtherModesDoesNothing ()
+	public void OpenCardOpensWeaponSelectionLockedOrOtherModesDoesNothing ()
 	{
 		PlayerPrefs.SetInt (MyPlayerPrefs.EasyModeLevelsUnlocked, 2);
 		OpenLevels (1);
@@ -131,7 +131,7 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void M9_WatchVideoOpensTheLockedLevelAndNextReturnsToMainMenu ()
+	public void WatchVideoOpensTheLockedLevelAndNextReturnsToMainMenu ()
 	{
 		OpenLevels (0);
 		Do ("click LevelSelection watchVideoToPlay 1");
@@ -151,7 +151,7 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void M10_WeaponSelectionBackChooseBuyAndPlay ()
+	public void WeaponSelectionBackChooseBuyAndPlay ()
 	{
 		OpenLevels (0);
 		Do ("click LevelSelection LevelCardClicked 0", "click WeaponSelection BackClicked");
@@ -178,7 +178,7 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void M11_UnlockAllAnswersUnpaidAndAPurchaseUnlocksEveryLevel ()
+	public void UnlockAllAnswersUnpaidAndAPurchaseUnlocksEveryLevel ()
 	{
 		Do ("click MainMenu PlayButtonClicked", "click ModeSelection unloackAllButtonClicked");
 		Assert.Equal (0, Pref (MyPlayerPrefs.EasyModeLevelsUnlocked));
@@ -188,12 +188,12 @@ public class MenuTests : SceneTest
 		Assert.False (Active ("UnlockAllButton"));
 		Do ("click ModeSelection BackClicked", "click MainMenu PlayButtonClicked");
 		Assert.False (Active ("UnlockAllButton"));
-		Do ("click ModeSelection ModeCardClicked 1", "click LevelSelection LevelCardClicked 9");
+		Do ("click ModeSelection ModeCardClicked 1", "click LevelSelection LevelCardClicked " + GameConstants.TotalLevels);
 		Assert.True (Active ("WeaponSelection"));
 	}
 
 	[Fact]
-	public void M12_StoreCoinPackAnswersUnpaidAndAPurchaseAddsCoins ()
+	public void StoreCoinPackAnswersUnpaidAndAPurchaseAddsCoins ()
 	{
 		Do ("click MainMenu StoreClicked", "click StoreDialogue BuyCoinsClicked");
 		Assert.Equal (new[] { "100" }, CoinLabels ());
@@ -205,7 +205,7 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void M13_DoubleCoinsFromTheMenuAdds100 ()
+	public void DoubleCoinsFromTheMenuAdds100 ()
 	{
 		Do ("click GameManager doubleCoinsClicked");
 		Assert.Contains ("[ad] rewarded video", Log);
